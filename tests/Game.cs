@@ -1,0 +1,59 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using System.Reflection;
+using UnityEngine;
+using Xunit;
+
+// The game keeps its state in statics: one test at a time.
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
+/// <summary>Starts the game through the start (example/) as a new process would, and plays its commands.</summary>
+public static class Game
+{
+    private static readonly string Folder = Path.Combine(Path.GetTempPath(), "startmenu-tests");
+    public static readonly string SaveFile = Path.Combine(Folder, "Json.json");
+
+    /// <summary>A save of today with every field, in single quotes; later members override it.</summary>
+    private static readonly string Today = "'Save_playerGold':0,'Save_mapLockList':[],'Save_signinDayNum':0,'Save_day':" + DateTime.Now.Day
+        + ",'Save_isMaySignin':true,'Save_isPlayAudio':true,'Save_isPlayShake':true,'Save_siknLockArr':[true,true,true,true,true,true,true]"
+        + ",'Save_pedestalLockArr':[true,true,true,true,true,true,true],'Save_tornadoNum':1,'Save_pedNum':0,'Save_playerName':'Tester'"
+        + ",'Save_isShowImage':false,'Save_addGold500Cuont':0,'Save_addGold1000Count':0";
+
+    /// <summary>AllManager as a new process has it, taken before any test changes it.</summary>
+    private static readonly Dictionary<FieldInfo, object> FirstLaunch = typeof(AllManager)
+        .GetFields(BindingFlags.Public | BindingFlags.Static).ToDictionary(f => f, f => f.GetValue(null));
+
+    public static int OtherDay => DateTime.Now.Day % 28 + 1;
+
+    /// <summary>Launches on a Json.json of today changed by the given members, or on none.</summary>
+    public static void Launch(string save = null)
+    {
+        Environment.SetEnvironmentVariable("PERSISTENT_DATA_PATH", Folder);
+        Directory.CreateDirectory(Folder);
+        File.Delete(SaveFile);
+        if (save != null) File.WriteAllText(SaveFile, ("{" + Today + "," + save + "}").Replace('\'', '"'));
+        Restart();
+    }
+
+    /// <summary>A new run on the save file as it is.</summary>
+    public static void Restart()
+    {
+        foreach ((FieldInfo field, object value) in FirstLaunch)
+            field.SetValue(null, value is Array array ? array.Clone() : value is List<bool> list ? new List<bool>(list) : value);
+        Engine.Reset();
+        Program.Launch();
+    }
+
+    public static void Play(params string[] commands)
+    {
+        foreach (string command in commands) Program.Execute(command);
+    }
+
+    public static GameObject Find(string name) => GameObject.Find(name);
+
+    public static string Text(string name) => Find(name).GetComponent<UnityEngine.UI.Text>().text;
+
+    public static string Saved => File.ReadAllText(SaveFile);
+}
