@@ -53,6 +53,8 @@ public static class Game
 
     public static GameObject Find(string name) => GameObject.Find(name);
 
+    public static bool Shown(string name, string child) => Find(name).transform.Find(child).gameObject.activeSelf;
+
     public static string Text(string name) => Find(name).GetComponent<UnityEngine.UI.Text>().text;
 
     public static string Saved => File.ReadAllText(SaveFile);

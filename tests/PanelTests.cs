@@ -81,8 +81,6 @@ public class SettingTests
 
 public class SigninTests
 {
-    private static bool Shown(string day, string child) => Find(day).transform.Find(child).gameObject.activeSelf;
-
     [Fact]
     public void OpeningMarksTodayAndTheClaimedDays()
     {

@@ -6,8 +6,6 @@ using static Game;
 
 public class ShopTests
 {
-    private static bool Shown(string item, string child) => Find(item).transform.Find(child).gameObject.activeSelf;
-
     private static bool Owned(string item) => Find(item).transform.Find("priceImage").Find("PessessText").gameObject.activeSelf;
 
     private static bool IsOn(string toggle) => Find(toggle).GetComponent<Toggle>().isOn;

@@ -22,7 +22,7 @@ namespace UnityEngine
         private static int frame;
         private static readonly List<(double due, Action act)> later = new List<(double, Action)>();
 
-        public static double time => (double)frame / FramesPerSecond;
+        private static double time => (double)frame / FramesPerSecond;
 
         /// <summary>Builds a scene with the life cycle held back, then wakes its active objects as the engine does on load.</summary>
         public static void Load(Action build)
