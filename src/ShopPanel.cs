@@ -33,8 +33,8 @@ void Start () {
         UpdateLockItem();//购买选定
         UpdateUnLockText();
 
-        // With pedNum 1 the first pedestal item's BuyOkImage is shown.
-        if (AllManager.pedNum == 1)
+        // With pedNum 0, the first pedestal selected, its BuyOkImage is shown.
+        if (AllManager.pedNum == 0)
         {
             pedestalItems.GetChild(0).Find("BuyOkImage").gameObject.SetActive(true);
         }
@@ -170,7 +170,7 @@ void Start () {
                     // Pedestal numbers are zero-based: the final name digit minus one, so "Ped1"
                     // gives pedNum 0, matching the index used in SetSkinSelectSave.
                     AllManager.pedNum = int.Parse(pedestalItems.GetChild(i).name[pedestalItems.GetChild(i).name.Length - 1] + "")- 1;
-                    currentBuy = skinItems.GetChild(i);
+                    currentBuy = pedestalItems.GetChild(i);
                     print(AllManager.pedNum);
                 }
             }

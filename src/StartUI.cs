@@ -41,13 +41,12 @@ public class StartUI : MonoBehaviour
         _instance = this;
         SetManager();
         LoadJson();
-        // Compares only the day of the month, so a return on the same date in a later month counts
-        // as the same day and skips the reset. For example, leaving on 3 May and returning on 3
-        // June does not reset the sign-in or reward counters.
-        if (AllManager.day != System.DateTime.Now.Day)
+        // day holds the date as a count of days, so a return on the same day of a later month is a
+        // new day too.
+        if (AllManager.day != (System.DateTime.Today - System.DateTime.MinValue).Days)
         {
             AllManager.isMaySignin = true;
-            AllManager.day = System.DateTime.Now.Day;
+            AllManager.day = (System.DateTime.Today - System.DateTime.MinValue).Days;
             AllManager.addGold500Cuont = 0;
             AllManager.addGold1000Count = 0;
             // Seven is the cycle length: the sign-in streak wraps to zero only at a day change, so
@@ -281,8 +280,7 @@ public class StartUI : MonoBehaviour
         }
         AudioManager._instance.TeatAudio_Play();
         // A select panel that already exists is reused by resetting its animator rather than
-        // creating a second clone. The branch returns before SaveJson, so a name change made here
-        // is not saved.
+        // creating a second clone.
         if (transform.Find("Select_Panel(Clone)") != null)
         {
             lightningEffect.SetActive(false);
@@ -319,6 +317,7 @@ public class StartUI : MonoBehaviour
                     }
                 }
             }
+            _instance.SaveJson();
             return;
         }
         lightningEffect.SetActive(false);
@@ -445,13 +444,21 @@ public class StartUI : MonoBehaviour
     public void SaveJson()
     {
         Save save = SaveData();
-        // The save file is a single file in persistentDataPath and is fully overwritten on each
-        // save.
+        // The save file is a single file in persistentDataPath. Each save is written beside it and
+        // then put in its place, so a game closed mid-save keeps the last whole save.
         string dataPath = Application.persistentDataPath + "/Json.json";
         string jData = LitJson.JsonMapper.ToJson(save);
-        StreamWriter streamWriter = new StreamWriter(dataPath);
+        StreamWriter streamWriter = new StreamWriter(dataPath + ".tmp");
         streamWriter.Write(jData);
         streamWriter.Close();
+        if (File.Exists(dataPath))
+        {
+            File.Replace(dataPath + ".tmp", dataPath, null);
+        }
+        else
+        {
+            File.Move(dataPath + ".tmp", dataPath);
+        }
     }
 
     //读取文件转换为json再转换为对象
@@ -467,9 +474,21 @@ public class StartUI : MonoBehaviour
             streamReader.Close();
             // The mapped Save must contain every field; missing keys leave the Save defaults,
             // which are then copied over the AllManager values.
-            Save save = LitJson.JsonMapper.ToObject<Save>(jData);
-            SetSaveData(save);
-            print("读取成功");
+            Save save = null;
+            try
+            {
+                save = LitJson.JsonMapper.ToObject<Save>(jData);
+            }
+            catch (LitJson.JsonException)
+            {
+                // A save cut short by a crash reads as broken JSON, or as nothing when empty.
+            }
+            // Without a readable save AllManager keeps its defaults, as with no file.
+            if (save != null)
+            {
+                SetSaveData(save);
+                print("读取成功");
+            }
         }
         else
         {

@@ -16,7 +16,7 @@ public static class Game
     public static readonly string SaveFile = Path.Combine(Folder, "Json.json");
 
     /// <summary>A save of today with every field, in single quotes; later members override it.</summary>
-    private static readonly string Today = "'Save_playerGold':0,'Save_mapLockList':[],'Save_signinDayNum':0,'Save_day':" + DateTime.Now.Day
+    private static readonly string Today = "'Save_playerGold':0,'Save_mapLockList':[],'Save_signinDayNum':0,'Save_day':" + Day(DateTime.Today)
         + ",'Save_isMaySignin':true,'Save_isPlayAudio':true,'Save_isPlayShake':true,'Save_siknLockArr':[true,true,true,true,true,true,true]"
         + ",'Save_pedestalLockArr':[true,true,true,true,true,true,true],'Save_tornadoNum':1,'Save_pedNum':0,'Save_playerName':'Tester'"
         + ",'Save_isShowImage':false,'Save_addGold500Cuont':0,'Save_addGold1000Count':0";
@@ -25,7 +25,11 @@ public static class Game
     private static readonly Dictionary<FieldInfo, object> FirstLaunch = typeof(AllManager)
         .GetFields(BindingFlags.Public | BindingFlags.Static).ToDictionary(f => f, f => f.GetValue(null));
 
-    public static int OtherDay => DateTime.Now.Day % 28 + 1;
+    /// <summary>A date as StartUI saves it: a count of days.</summary>
+    public static int Day(DateTime date) => (date - DateTime.MinValue).Days;
+
+    /// <summary>The same day of the month, a month ago.</summary>
+    public static int OtherDay => Day(DateTime.Today.AddMonths(-1));
 
     /// <summary>Launches on a Json.json of today changed by the given members, or on none.</summary>
     public static void Launch(string save = null)

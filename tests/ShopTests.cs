@@ -21,7 +21,7 @@ public class ShopTests
         Assert.True(Owned("Skin2") && !Owned("Skin3") && Owned("Ped3") && !Owned("Ped2"));
         Assert.True(Shown("Skin3", "Lock") && !Shown("Ped3", "Lock"));
         Assert.True(IsOn("Skin2") && !IsOn("Skin1") && IsOn("Ped2") && !IsOn("Ped1"));
-        Assert.True(Shown("Ped1", "BuyOkImage"));
+        Assert.False(Shown("Ped1", "BuyOkImage"));
         Assert.NotNull(Find("TornadoEffect"));
         Assert.Null(Find("PedestalEffect"));
         Assert.Contains("ShowGG 1", Engine.Calls);

@@ -24,7 +24,7 @@ public class StartTests
         Launch($"'Save_day':{OtherDay},'Save_isMaySignin':false,'Save_signinDayNum':7,'Save_addGold500Cuont':5,'Save_addGold1000Count':3");
         Assert.True(AllManager.isMaySignin);
         Assert.Equal(0, AllManager.signinDayNum);
-        Assert.Contains($"\"Save_day\":{DateTime.Now.Day},", Saved);
+        Assert.Contains($"\"Save_day\":{Day(DateTime.Today)},", Saved);
         Assert.Contains("\"Save_addGold500Cuont\":0,\"Save_addGold1000Count\":0", Saved);
         Assert.NotNull(Find("Ad_Button"));
     }
@@ -36,6 +36,14 @@ public class StartTests
         Assert.Equal("0", Text("Gold_Text"));
         Assert.Equal(AllManager.playerName, Text("Placeholder"));
         Assert.True(System.IO.File.Exists(SaveFile));
+        // A save cut short when the game closed mid-write: empty, or broken off.
+        foreach (string cut in new[] { "", "{\"Save_playerGold\":75" })
+        {
+            System.IO.File.WriteAllText(SaveFile, cut);
+            Restart();
+            Assert.Equal("0", Text("Gold_Text"));
+            Assert.Contains("\"Save_playerGold\":0,", Saved);
+        }
     }
 
     [Theory]
@@ -66,7 +74,8 @@ public class StartTests
         Assert.Null(Find("LightningEffect"));
         Assert.Contains("\"Save_playerName\":\"\\u65B0\\u540D\\u5B57\"", Saved);
         SelectGrid._instance.atr.SetInteger("SelectPanel", 1);
-        Play("click Canvas OnStartGameButton");
+        Play("type 别名", "click Canvas OnStartGameButton");
+        Assert.Contains("\"Save_playerName\":\"\\u522B\\u540D\"", Saved);
         Transform canvas = StartUI._instance.transform;
         Assert.Single(Enumerable.Range(0, canvas.childCount), i => canvas.GetChild(i).name == "Select_Panel(Clone)");
         Assert.Equal(0, SelectGrid._instance.atr.GetInteger("SelectPanel"));
