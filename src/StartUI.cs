@@ -180,9 +180,9 @@ public class StartUI : MonoBehaviour
                 // arguments passed from this class.
                 using (AndroidJavaClass androidJavaClass = new AndroidJavaClass("com.unity3d.player.UnityPlayer"))
                 {
-                    using (AndroidJavaObject @static = androidJavaClass.GetStatic<AndroidJavaObject>("currentActivity"))
+                    using (AndroidJavaObject activity = androidJavaClass.GetStatic<AndroidJavaObject>("currentActivity"))
                     {
-                        @static.Call("ShowGG", new object[] { "1" });
+                        activity.Call("ShowGG", "1");
                     }
                 }
 
@@ -193,9 +193,9 @@ public class StartUI : MonoBehaviour
             print("主界面一次弹出");
             using (AndroidJavaClass androidJavaClass = new AndroidJavaClass("com.unity3d.player.UnityPlayer"))
             {
-                using (AndroidJavaObject @static = androidJavaClass.GetStatic<AndroidJavaObject>("currentActivity"))
+                using (AndroidJavaObject activity = androidJavaClass.GetStatic<AndroidJavaObject>("currentActivity"))
                 {
-                    @static.Call("ShowGG", new object[] { "1" });
+                    activity.Call("ShowGG", "1");
                 }
             }
         }
@@ -296,9 +296,9 @@ public class StartUI : MonoBehaviour
                     print("选择界面3次弹出");
                     using (AndroidJavaClass androidJavaClass = new AndroidJavaClass("com.unity3d.player.UnityPlayer"))
                     {
-                        using (AndroidJavaObject @static = androidJavaClass.GetStatic<AndroidJavaObject>("currentActivity"))
+                        using (AndroidJavaObject activity = androidJavaClass.GetStatic<AndroidJavaObject>("currentActivity"))
                         {
-                                    @static.Call("ShowGG", new object[] { "1" });
+                            activity.Call("ShowGG", "1");
                         }
                     }
                 }
@@ -310,9 +310,9 @@ public class StartUI : MonoBehaviour
                     print("选择界面2次弹出");
                     using (AndroidJavaClass androidJavaClass = new AndroidJavaClass("com.unity3d.player.UnityPlayer"))
                     {
-                        using (AndroidJavaObject @static = androidJavaClass.GetStatic<AndroidJavaObject>("currentActivity"))
+                        using (AndroidJavaObject activity = androidJavaClass.GetStatic<AndroidJavaObject>("currentActivity"))
                         {
-                            @static.Call("ShowGG", new object[] { "1" });
+                            activity.Call("ShowGG", "1");
                         }
                     }
                 }
@@ -335,9 +335,9 @@ public class StartUI : MonoBehaviour
                 print("选择界面3次弹出");
                 using (AndroidJavaClass androidJavaClass = new AndroidJavaClass("com.unity3d.player.UnityPlayer"))
                 {
-                    using (AndroidJavaObject @static = androidJavaClass.GetStatic<AndroidJavaObject>("currentActivity"))
+                    using (AndroidJavaObject activity = androidJavaClass.GetStatic<AndroidJavaObject>("currentActivity"))
                     {
-                        @static.Call("ShowGG", new object[] { "1" });
+                        activity.Call("ShowGG", "1");
                     }
                 }
             }
@@ -375,9 +375,9 @@ public class StartUI : MonoBehaviour
         print("双倍签到广告");
         using (AndroidJavaClass androidJavaClass = new AndroidJavaClass("com.unity3d.player.UnityPlayer"))
         {
-            using (AndroidJavaObject @static = androidJavaClass.GetStatic<AndroidJavaObject>("currentActivity"))
+            using (AndroidJavaObject activity = androidJavaClass.GetStatic<AndroidJavaObject>("currentActivity"))
             {
-                @static.Call("ShowGG", new object[] { "3" });
+                activity.Call("ShowGG", "3");
             }
         }
         // The ad-button animation is slowed for 4 seconds after a tap, then restored by
