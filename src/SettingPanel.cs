@@ -70,9 +70,9 @@ public class SettingPanel : MonoBehaviour {
         // before the quit call; any other value skips the ad.
         if (AllManager.adNum == 1 || AllManager.adNum == 2 || AllManager.adNum == 3)
         {
-            using (AndroidJavaClass myToast = new AndroidJavaClass("com.unity3d.player.UnityPlayer"))
+            using (AndroidJavaClass androidJavaClass = new AndroidJavaClass("com.unity3d.player.UnityPlayer"))
             {
-                using (AndroidJavaObject activity = myToast.GetStatic<AndroidJavaObject>("currentActivity"))
+                using (AndroidJavaObject activity = androidJavaClass.GetStatic<AndroidJavaObject>("currentActivity"))
                 {
                     activity.Call("ShowGG", "1");
                 }
@@ -80,9 +80,9 @@ public class SettingPanel : MonoBehaviour {
         }
         // Quitting is left to the Android activity's Java_QuitGame method, and this runs whether
         // or not an ad was requested.
-        using (AndroidJavaClass myToast = new AndroidJavaClass("com.unity3d.player.UnityPlayer"))
+        using (AndroidJavaClass androidJavaClass = new AndroidJavaClass("com.unity3d.player.UnityPlayer"))
         {
-            using (AndroidJavaObject activity = myToast.GetStatic<AndroidJavaObject>("currentActivity"))
+            using (AndroidJavaObject activity = androidJavaClass.GetStatic<AndroidJavaObject>("currentActivity"))
             {
                 activity.Call("Java_QuitGame");
             }

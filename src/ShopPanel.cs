@@ -60,9 +60,9 @@ void Start () {
         if (AllManager.adNum == 1 || AllManager.adNum == 2 || AllManager.adNum == 3)
         {
             print("商店弹出广告");
-            using (AndroidJavaClass myToast = new AndroidJavaClass("com.unity3d.player.UnityPlayer"))
+            using (AndroidJavaClass androidJavaClass = new AndroidJavaClass("com.unity3d.player.UnityPlayer"))
             {
-                using (AndroidJavaObject activity = myToast.GetStatic<AndroidJavaObject>("currentActivity"))
+                using (AndroidJavaObject activity = androidJavaClass.GetStatic<AndroidJavaObject>("currentActivity"))
                 {
                     activity.Call("ShowGG", "1");
                 }
@@ -355,9 +355,9 @@ void Start () {
     public void OnFreeGold1000AdButton()
     {
         print("免费金币1000");
-        using (AndroidJavaClass myToast = new AndroidJavaClass("com.unity3d.player.UnityPlayer"))
+        using (AndroidJavaClass androidJavaClass = new AndroidJavaClass("com.unity3d.player.UnityPlayer"))
         {
-            using (AndroidJavaObject activity = myToast.GetStatic<AndroidJavaObject>("currentActivity"))
+            using (AndroidJavaObject activity = androidJavaClass.GetStatic<AndroidJavaObject>("currentActivity"))
             {
                 // Argument "4" asks the Android activity for the free-gold ad; no gold is granted
                 // in this method.

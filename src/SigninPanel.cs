@@ -84,9 +84,9 @@ public class SigninPanel : MonoBehaviour {
     {
         AudioManager._instance.ButtonAudio_Play();
         print("双倍签到广告");
-        using (AndroidJavaClass myToast = new AndroidJavaClass("com.unity3d.player.UnityPlayer"))
+        using (AndroidJavaClass androidJavaClass = new AndroidJavaClass("com.unity3d.player.UnityPlayer"))
         {
-            using (AndroidJavaObject activity = myToast.GetStatic<AndroidJavaObject>("currentActivity"))
+            using (AndroidJavaObject activity = androidJavaClass.GetStatic<AndroidJavaObject>("currentActivity"))
             {
                 // Argument "2" requests the double-reward ad from the Android activity.
                 activity.Call("ShowGG", "2");
