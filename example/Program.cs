@@ -1,4 +1,4 @@
-// The start: a short host that does the engine's part for the start menu. It loads the start
+// The host: a short program that does the engine's part for the start menu. It loads the start
 // scene, then reads commands from standard input, one a line, turns each into the tap or callback
 // that the engine would deliver and runs one frame after it.
 using System;

@@ -9,7 +9,7 @@ using Xunit;
 // The game keeps its state in statics: one test at a time.
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
 
-/// <summary>Starts the game through the start (example/) as a new process would, and plays its commands.</summary>
+/// <summary>Starts the game through the host (example/) as a new process would, and plays its commands.</summary>
 public static class Game
 {
     private static readonly string Folder = Path.Combine(Path.GetTempPath(), "startmenu-tests");

@@ -10,7 +10,7 @@ using System.Text.Json;
 namespace UnityEngine
 {
     /// <summary>
-    /// Host hooks, not Unity API: the start and the tests load scenes, run frames and read the
+    /// Host hooks, not Unity API: the example host and the tests load scenes, run frames and read the
     /// device record through them. A frame lasts 1/50 s.
     /// </summary>
     public static class Engine

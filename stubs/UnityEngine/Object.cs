@@ -1,5 +1,5 @@
 // Stand-in for the Unity engine, not the engine: a plain object tree with the engine's life cycle
-// (Awake, OnEnable, Start, Update, OnDisable), only the members that the game, the start and the
+// (Awake, OnEnable, Start, Update, OnDisable), only the members that the game, the host and the
 // tests call.
 using System;
 using System.Collections.Generic;

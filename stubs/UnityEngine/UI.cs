@@ -1,5 +1,5 @@
 // Stand-in for Unity's UI, not the engine: what the game reads and writes of its widgets; a tap
-// comes from the host (the start or a test).
+// comes from the host (the example host or a test).
 using System;
 
 namespace UnityEngine.UI
