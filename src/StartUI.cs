@@ -43,10 +43,11 @@ public class StartUI : MonoBehaviour
         LoadJson();
         // day holds the date as a count of days, so a return on the same day of a later month is a
         // new day too.
-        if (AllManager.day != (System.DateTime.Today - System.DateTime.MinValue).Days)
+        int today = (System.DateTime.Today - System.DateTime.MinValue).Days;
+        if (AllManager.day != today)
         {
             AllManager.isMaySignin = true;
-            AllManager.day = (System.DateTime.Today - System.DateTime.MinValue).Days;
+            AllManager.day = today;
             AllManager.addGold500Cuont = 0;
             AllManager.addGold1000Count = 0;
             // Seven is the cycle length: the sign-in streak wraps to zero only at a day change, so
